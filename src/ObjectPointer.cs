@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ObjectPointer : MonoBehaviour {
+
+    public GameObject lockObj;
+    public GameObject starsObj;
+
+}
