@@ -28,7 +28,7 @@ public class GameOverChaptersDialogue : MonoBehaviour {
 	private string _txtLevel = "Level ";
 
 	public void Retry(){
-		Variables.gManager.GameButsSwitch (state: true);
+		Variables.gManager.GameButsSwitch (active: true);
 		this.gameObject.SetActive (false);
 		Variables.levSetup.ReplayLevel ();
 		Variables.gManager.GameStart ();

@@ -1,0 +1,3 @@
+public enum GameMode {
+	Practice = 1, Chapters = 2
+}
