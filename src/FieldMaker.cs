@@ -436,7 +436,12 @@ public class FieldMaker : MonoBehaviour {
 
         if (Variables.allowZero == false) {
             while ((Variables.all_answers.Contains(_ans) || _ans == 0) && maxCount > 0) {
-                _ans = Random.Range(Variables.min_answer, Variables.max_answer + 1);
+                if (Variables.equationsType == EquationType.Power) {
+                    _ans = CheckPowers();
+                }
+                else {
+                    _ans = Random.Range(Variables.min_answer, Variables.max_answer + 1);
+                }
                 maxCount--;
                 if (maxCount == 0) {
                     Debug.Log("can`t find unique answer with allowed answer 0");

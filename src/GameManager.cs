@@ -512,6 +512,7 @@ public class GameManager : MonoBehaviour {
         Variables.timeText.text = "" + Variables.levelTime.ToString("F2");
 
         Variables.currentTime = 0f;
+        playTick = true;
     }
     #endregion
 
@@ -711,6 +712,8 @@ public class GameManager : MonoBehaviour {
         int maxStars = Variables.starManager.levelSize[Variables.mainLevel];
 
         stageEndDialog.SetAllText(Variables.mainLevel, stT, maxStars);
+        stageEndDialog.StartFillingStars(stT, maxStars);
+        popUpRotate = true;
 
         if (stT > 0)
         {

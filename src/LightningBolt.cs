@@ -58,7 +58,7 @@ public class LightningBolt : MonoBehaviour {
 					Vector3 theNormalized = randomV.normalized;
 					theNormalized+=((target.normalized-transform.position.normalized) / (Mathf.Sqrt(randomV.x*randomV.x+randomV.y*randomV.y))) 
 								* Random.Range(-zapOffset,zapOffset);
-					randomV = theNormalized;
+					randomV = lastV + theNormalized;
 					
 					//draw it :B
 					lineRend.SetPosition(index, randomV);

@@ -374,7 +374,12 @@ public class StarManager : MonoBehaviour {
 			for (int j = 0; j < allStageStars[i].Length; j++) {
 				if (allStageStars[i][j] != null)
 					allStageStars[i][j].fillAmount = 0;
-				if (j < allLevelStars[i].Length && allLevelStars[i][j] != null)
+			}
+		}
+
+		for (int i = 0; i < allLevelStars.Length; i++) {
+			for (int j = 0; j < allLevelStars[i].Length; j++) {
+				if (allLevelStars[i][j] != null)
 					allLevelStars[i][j].fillAmount = 0;
 			}
 		}
