@@ -16,6 +16,7 @@ public static class Program {
 	public static void Main(string[] args) {
 		Host.Reset(args.Length > 0 ? args[0] : "playerprefs.txt");
 		Scene.Build();
+		Commands.Do("wait " + Host.frameTime, Console.Out);
 		Commands.Do("show", Console.Out);
 		string line;
 		while ((line = Console.ReadLine()) != null)

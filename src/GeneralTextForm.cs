@@ -17,9 +17,9 @@ public abstract class GeneralTextForm : MonoBehaviour {
             switch (s)
             {
                 case "san":
-                    return "Find\nAnswer";
-                case "seq":
                     return "Find\nEquation";
+                case "seq":
+                    return "Find\nAnswer";
                 case "pairs":
                     return "Match\nPairs";
                 case "tf":
