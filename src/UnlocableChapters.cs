@@ -76,7 +76,8 @@ public class UnlocableChapters : StarManager {
 				templvl--;
 			}
 			if (Input.GetKeyDown(KeyCode.Return)) {
-				DeleteStarsPrefs();
+				Variables.starManager.DeleteStarsPrefs();
+				CalculateChapters();
 			}
 		}
 	}
