@@ -84,6 +84,8 @@ public class UnlocableChapters : StarManager {
 	
 	public override void AddStarAt(int level) {
 		int filledStars = AllPrefs.GetStarsFilled;
+		// The star goes in first, so that a dialogue shown at once finds the chapter it opens.
+		Variables.starManager.AddStarAt(level);
 		for (int i = 0; i < buttons.Length - 1; i++) // Not Counting last level button
 		{
 			// Stars are counted before the new one is added, so equality means this star reaches
@@ -96,7 +98,6 @@ public class UnlocableChapters : StarManager {
 			}
 		}
 		
-		Variables.starManager.AddStarAt(level);
 		LockUpdate();
 	}
 
