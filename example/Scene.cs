@@ -22,12 +22,15 @@ public static class Scene {
 		return o;
 	}
 
-	// Adds a component and sets its serialized fields, given as name, value, name, value...
-	static T Add<T>(GameObject o, params object[] fields) where T : Component {
-		T c = o.AddComponent<T>();
+	// Sets a component's serialized fields, given as name, value, name, value...
+	static T Set<T>(T c, params object[] fields) where T : Component {
 		for (int i = 0; i < fields.Length; i += 2)
 			Host.Set(c, (string)fields[i], fields[i + 1]);
 		return c;
+	}
+
+	static T Add<T>(GameObject o, params object[] fields) where T : Component {
+		return Set(o.AddComponent<T>(), fields);
 	}
 
 	static Text Label(string name, GameObject parent, string text = "") {
@@ -142,18 +145,12 @@ public static class Scene {
 			Host.Set(form, "v_fieldSize", Label("Field", formObj));
 		if (form is PracticePairsForm)
 			Host.Set(form, "v_pairs", Label("Pair count", formObj));
-		Host.Set(s, "eqTypeSlider", Sl("Operation", panel, 0, maxOperation, s.SetEqType));
-		Host.Set(s, "eqTypeText", Label("Operation value", panel));
-		Host.Set(s, "minAnsSlider", Sl("Minimum", panel, 1, 50, s.SetMinAnswer));
-		Host.Set(s, "minAnsText", Label("Minimum value", panel));
-		Host.Set(s, "maxAnsSlider", Sl("Maximum", panel, 10, 100, s.SetMaxAnswer));
-		Host.Set(s, "maxAnsText", Label("Maximum value", panel));
-		Host.Set(s, "levelTimeSlider", Sl("Time", panel, 1, 24, s.SetLevelTime));
-		Host.Set(s, "levelTimeText", Label("Time value", panel));
-		Host.Set(s, "fieldSizeSlider", Sl("Field size", panel, 3, maxField, s.SetFieldSize));
-		Host.Set(s, "fieldSizeText", Label("Field size value", panel));
-		Host.Set(s, "pairsSlider", Sl("Pairs", panel, 1, 4, s.SetPairsNumber));
-		Host.Set(s, "pairsText", Label("Pairs value", panel));
+		Set(s, "eqTypeSlider", Sl("Operation", panel, 0, maxOperation, s.SetEqType), "eqTypeText", Label("Operation value", panel),
+			"minAnsSlider", Sl("Minimum", panel, 1, 50, s.SetMinAnswer), "minAnsText", Label("Minimum value", panel),
+			"maxAnsSlider", Sl("Maximum", panel, 10, 100, s.SetMaxAnswer), "maxAnsText", Label("Maximum value", panel),
+			"levelTimeSlider", Sl("Time", panel, 1, 24, s.SetLevelTime), "levelTimeText", Label("Time value", panel),
+			"fieldSizeSlider", Sl("Field size", panel, 3, maxField, s.SetFieldSize), "fieldSizeText", Label("Field size value", panel),
+			"pairsSlider", Sl("Pairs", panel, 1, 4, s.SetPairsNumber), "pairsText", Label("Pairs value", panel));
 		Btn("Play", panel, gm.GameStart);
 		Btn("Reset", panel, s.ResetButton);
 		Nav("Back", panel, new[] { panel }, list);
@@ -296,21 +293,18 @@ public static class Scene {
 		GameObject fieldObj = Obj("Field", game);
 		GameObject layout = Obj("Layout", manager, false);
 		Transform[] spots = Enumerable.Range(0, 8).Select(i => { GameObject p = Obj("Spot " + (i + 1), layout); p.transform.position = new Vector3(i % 4 * 2, -(i / 4) * 2, 0); return p.transform; }).ToArray();
-		Func<int, Transform[]> take = n => spots.Take(n).ToArray();
 		Add<LightningBolt>(Obj("Lightning", game)).gameObject.AddComponent<LineRenderer>();
-		Host.Set(field, "list_1x2", take(3)); Host.Set(field, "list_2x2", take(4)); Host.Set(field, "list_2x3", take(5));
-		Host.Set(field, "list_3x3", take(6)); Host.Set(field, "list_3x4", take(7)); Host.Set(field, "list_4x4", take(8));
-		Host.Set(field, "seq_list_1x2", take(3)); Host.Set(field, "seq_list_1x3", take(4)); Host.Set(field, "seq_list_1x4", take(5));
-		Host.Set(field, "seq_list_1x5", take(6)); Host.Set(field, "seq_list_1x6", take(7));
-		Host.Set(field, "sa_list_1x2", take(3)); Host.Set(field, "sa_list_1x3", take(4)); Host.Set(field, "sa_list_1x4", take(5));
-		Host.Set(field, "tf_list_2x2", take(4));
-		Host.Set(field, "mle_list_2x3", take(5));
-		Host.Set(field, "resetPosition", Obj("Away", layout).transform);
-		Host.Set(field, "tasks", Tasks(fieldObj, null, "Pair", 8, c => c.CheckEquation));
-		Host.Set(field, "seqTasks", Tasks(fieldObj, "Equation", "Answer", 7, c => c.CheckSingleEquation));
-		Host.Set(field, "saTasks", Tasks(fieldObj, "Number", "Equation", 5, c => c.CheckSingleAnswer));
-		Host.Set(field, "tfTasks", CompareTasks(fieldObj, "Verdict", ("True", c => () => c.CheckTrueOrFalse(true)), ("False", c => () => c.CheckTrueOrFalse(false))));
-		Host.Set(field, "mleTasks", CompareTasks(fieldObj, "Compare", ("<", c => () => c.CheckMoreLessEqual(-1)), ("=", c => () => c.CheckMoreLessEqual(0)), (">", c => () => c.CheckMoreLessEqual(1))));
+		// Each position list holds as many spots as the field size that picks it.
+		foreach (var (positions, size) in new[] { ("list_1x2", 3), ("list_2x2", 4), ("list_2x3", 5), ("list_3x3", 6), ("list_3x4", 7), ("list_4x4", 8),
+			("seq_list_1x2", 3), ("seq_list_1x3", 4), ("seq_list_1x4", 5), ("seq_list_1x5", 6), ("seq_list_1x6", 7),
+			("sa_list_1x2", 3), ("sa_list_1x3", 4), ("sa_list_1x4", 5), ("tf_list_2x2", 4), ("mle_list_2x3", 5) })
+			Host.Set(field, positions, spots.Take(size).ToArray());
+		Set(field, "resetPosition", Obj("Away", layout).transform,
+			"tasks", Tasks(fieldObj, null, "Pair", 8, c => c.CheckEquation),
+			"seqTasks", Tasks(fieldObj, "Equation", "Answer", 7, c => c.CheckSingleEquation),
+			"saTasks", Tasks(fieldObj, "Number", "Equation", 5, c => c.CheckSingleAnswer),
+			"tfTasks", CompareTasks(fieldObj, "Verdict", ("True", c => () => c.CheckTrueOrFalse(true)), ("False", c => () => c.CheckTrueOrFalse(false))),
+			"mleTasks", CompareTasks(fieldObj, "Compare", ("<", c => () => c.CheckMoreLessEqual(-1)), ("=", c => () => c.CheckMoreLessEqual(0)), (">", c => () => c.CheckMoreLessEqual(1))));
 
 		// The stage-end popup, the stage-fail dialogue and the practice results.
 		GameObject stageEnd = Obj("Stage end", game, false);
@@ -354,14 +348,12 @@ public static class Scene {
 		Add<EndSceneManager>(end, "endScore", Label("Score", end), "bestScore", Label("Best", end), "rankText", Label("Rank", end));
 		Nav("Menu", end, new[] { end }, start);
 
-		Host.Set(gm, "timeText", time); Host.Set(gm, "scoreText", score); Host.Set(gm, "levelText", tasksDone);
-		Host.Set(gm, "startScene", start); Host.Set(gm, "gameScene", game); Host.Set(gm, "endScene", end);
-		Host.Set(gm, "popUp_stageEnd", stageEnd); Host.Set(gm, "stageFailObj", stageFail); Host.Set(gm, "stagePracticeObj", results);
-		Host.Set(gm, "resetSettingsDialogue", resetDialogue); Host.Set(gm, "counterObj", counter); Host.Set(gm, "gButtons", gButtons);
-		Host.Set(gm, "stageEndTextGlow", glow.GetComponent<RectTransform>()); Host.Set(gm, "currentLevelValue", levelNumber);
-		Host.Set(gm, "chaptersGamestageElements", chapterInfo); Host.Set(gm, "practiceMistakes", mistakes); Host.Set(gm, "mistakeIndicator", lives);
-		Host.Set(gm, "bonusChaptersObj", chapterBonus.transform.parent.gameObject); Host.Set(gm, "bonusChaptersText", chapterBonus);
-		Host.Set(gm, "bonusPracticeObj", practiceBonus.transform.parent.gameObject); Host.Set(gm, "bonusPracticeText", practiceBonus);
+		Set(gm, "timeText", time, "scoreText", score, "levelText", tasksDone, "startScene", start, "gameScene", game, "endScene", end,
+			"popUp_stageEnd", stageEnd, "stageFailObj", stageFail, "stagePracticeObj", results, "resetSettingsDialogue", resetDialogue,
+			"counterObj", counter, "gButtons", gButtons, "stageEndTextGlow", glow.GetComponent<RectTransform>(), "currentLevelValue", levelNumber,
+			"chaptersGamestageElements", chapterInfo, "practiceMistakes", mistakes, "mistakeIndicator", lives,
+			"bonusChaptersObj", chapterBonus.transform.parent.gameObject, "bonusChaptersText", chapterBonus,
+			"bonusPracticeObj", practiceBonus.transform.parent.gameObject, "bonusPracticeText", practiceBonus);
 
 		// What the scene shows first: the main menu; the rest waits hidden until a menu shows it.
 		Add<Switcher>(start, "ToDisable", new[] { game, end, chapters, practice, sound, stage1, stage2 }.Concat(panels).ToArray(), "ToEnable", new[] { mainMenu });

@@ -324,7 +324,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void EffectsAndHelpersDoTheirPart() {
+	public async Task EffectsAndHelpersDoTheirPart() {
 		Play.New();
 		Play.Do("click Play");
 		Play.Do("slide Scroll 5");
@@ -341,7 +341,8 @@ public class JobTests {
 		Assert.InRange(time - float.Parse(Play.Text("Game/Time")), 5.5f, 6f);
 		Play.Do("click New timer");
 		Assert.InRange(float.Parse(Play.Text("Game/Time")), 19.9f, 20f);
-		Assert.True(Task.Run(() => Play.Do("mouse 500 300") + Play.Do("wait 0.02")).Wait(5000));
+		Task zap = Task.Run(() => Play.Do("mouse 500 300") + Play.Do("wait 0.02"));
+		Assert.Same(zap, await Task.WhenAny(zap, Task.Delay(5000)));
 		Assert.True(Play.Get<LineRenderer>("Lightning").positionCount > 2);
 		Play.Do("wait 1");
 		Assert.Equal(1, Play.Get<LineRenderer>("Lightning").positionCount);
