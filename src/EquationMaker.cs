@@ -82,7 +82,7 @@ public class EquationMaker : MonoBehaviour {
     public void SetEquation(int ans, int position) {
         
             equals = ans;
-            ReadEqTypeFor(ans);
+            FitEqType(ans);
             result = MakeEquation(equals, Variables.currentEquationType, Variables.equationParts, Variables.min_answer, Variables.max_answer,
                                   Variables.allowZero, Variables.allowDots);
             string strEq = string.Empty;
@@ -93,7 +93,8 @@ public class EquationMaker : MonoBehaviour {
             if (!(Variables.currentEquationType == "^2") && !(Variables.currentEquationType == "^1/2")) {
                 while (Variables.all_parts.Contains(strEq) && catcher > 0) {
                     strEq = string.Empty;
-                    ReadEqTypeFor(equals);
+                    FieldMaker.ReadEqType();
+                    FitEqType(equals);
                     result = MakeEquation(equals, Variables.currentEquationType, Variables.equationParts, Variables.min_answer, Variables.max_answer,
                                           Variables.allowZero, Variables.allowDots);
                     foreach (string str in result) {
@@ -148,11 +149,10 @@ public class EquationMaker : MonoBehaviour {
 
     // A mix draws its operation apart from the answer, and x² is written only for a square (or a
     // cube in the full range), so another operation is drawn for any other answer.
-    void ReadEqTypeFor(int ans) {
-        for (int tries = 15; tries > 0; tries--) {
+    void FitEqType(int ans) {
+        for (int tries = 15; tries > 0 && Variables.currentEquationType == "^2" && !Variables.powerList.Contains(ans)
+                && !(Variables.fullRangeAns && Variables.power3List.Contains(ans)); tries--) {
             FieldMaker.ReadEqType();
-            if (Variables.currentEquationType != "^2" || Variables.powerList.Contains(ans) || (Variables.fullRangeAns && Variables.power3List.Contains(ans)))
-                return;
         }
     }
 
