@@ -58,6 +58,10 @@ public class JobTests {
 		Assert.Equal(3, Play.Get<Slider>("Field size").value);
 		Assert.Equal("15", Play.Text("Maximum value"));
 		Assert.Contains("Play [button]", Play.Screen);
+		Play.Do("click Match pairs settings/Back");
+		Play.Do("click True or false");
+		Assert.Equal("True\nor False", Play.Text("Game type"));
+		Assert.DoesNotContain("Field \"", Play.Screen);
 		File.Delete(prefs);
 	}
 
@@ -371,6 +375,16 @@ public class JobTests {
 		Play.Do("wait 2");
 		Assert.DoesNotContain("Effect", Play.Screen);
 		Assert.Equal(Color.white, Play.Get<Transform>("Stage end").GetComponentsInChildren<Image>(true).First(i => i.name == "Effect").color);
+
+		Play.Do("click Stage end/Back");
+		Play.Do("click Levels of Chapter 1/Back");
+		Play.Do("click Chapters/Back");
+		Play.Practice("Find answer");
+		for (int i = 0; i < 9; i++)
+			Play.Answer();
+		Assert.NotEmpty(Play.Get<Transform>("Combo").GetComponentsInChildren<Text>());
+		Play.Do("wait 10");
+		Assert.Empty(Play.Get<Transform>("Combo").GetComponentsInChildren<Text>());
 	}
 
 	[Fact]
