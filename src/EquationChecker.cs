@@ -86,7 +86,7 @@ public class EquationChecker : MonoBehaviour {
     }
 
     public void CheckEquation() {
-        if (Variables.checkNow.Equals(0)) {
+        if (Variables.usedFields.Count.Equals(0)) {
             ResetCheckers();
             ans = GetEqual();
             Variables.checkNow = ans;

@@ -226,7 +226,7 @@ public class EquationMaker : MonoBehaviour {
                 continue; //multiply by 1 is kinda boring
             }
             if (i == 0) {
-                if (allow_zero) {
+                if (allow_zero && ans == 0) {
                     facts.Add(0f);
                 }
             } else {

@@ -362,8 +362,11 @@ public class FieldMaker : MonoBehaviour {
             if(Variables.all_answers[0] > Variables.all_answers[1]) {
                 Variables.compareTag = ">";
             }
-            else {
+            else if(Variables.all_answers[0] < Variables.all_answers[1]) {
                 Variables.compareTag = "<";
+            }
+            else {
+                Variables.compareTag = "=";
             }
         }
         

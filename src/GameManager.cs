@@ -344,7 +344,7 @@ public class GameManager : MonoBehaviour {
             }
             else
             {
-                if(mistakeIndicator.Length > Variables.answersWrong)
+                if(mistakeIndicator.Length >= Variables.answersWrong)
                     mistakeIndicator[Variables.answersWrong - 1].SetColFalse();
 
                 ShowGameFailDialogue();
@@ -470,14 +470,14 @@ public class GameManager : MonoBehaviour {
         {
             if (task == null)
             {
-                return;
+                continue;
             }
 
             EquationChecker check = task.GetComponent<EquationChecker>();
 
             if (check == null)
             {
-                return;
+                continue;
             }
 
             check.ResetCheckers();
@@ -632,6 +632,7 @@ public class GameManager : MonoBehaviour {
             
 		//go through level array, compare with current score
 		//if the current score is greater than the level  it will continue looping till the correct level is found
+		currentLevel = level.Length - 1;
 		for (int i = 0; i < level.Length; i++)
         {
             if (Variables.score <= level[i])

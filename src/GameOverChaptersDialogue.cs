@@ -70,6 +70,7 @@ public class GameOverChaptersDialogue : MonoBehaviour {
 	}
 
 	void OnDisable(){
+		CancelInvoke ();
         //return camColor back
         if (MainCameraScript.mainCamera != null) {
             MainCameraScript.SetCamColor(false); //returns camColor back

@@ -40,7 +40,7 @@ public class ImageFader : MonoBehaviour {
 				firstStep = false;
 				timer2 += Time.deltaTime / duration;
 				target.color = Color.Lerp (phazeOneAlpha, endAlpha, timer2);
-				if (timer2 > duration) {
+				if (timer2 > 1) {
 					work = false;
 					NextStep ();
 				}
@@ -49,7 +49,7 @@ public class ImageFader : MonoBehaviour {
 	}
 
 	void PhazeSwap(){
-		this.GetComponentInChildren<Transform> ().gameObject.SetActive (false);
+		this.transform.GetChild (0).gameObject.SetActive (false);
 	}
 
 	void NextStep(){
@@ -64,8 +64,8 @@ public class ImageFader : MonoBehaviour {
 		firstStep = true;
 		work = true;
 		// doHalfSwap keeps the inspector's phazeSwitch from Start, because Update clears
-		// phazeSwitch after one use; this re-arms it, so the GetComponentInChildren object is
-		// hidden again at each replay.
+		// phazeSwitch after one use; this re-arms it, so the first child is hidden again at each
+		// replay.
 		if (doHalfSwap)
 			phazeSwitch = true;
 		else

@@ -263,10 +263,10 @@ public class StarManager : MonoBehaviour {
             }
 		}
 
-		fillList = false;
 		starsAvail = starsCount;
 
 		CountActiveObjs (mainStarsObj, mainStars);
+		fillList = false;
 		ComparePrefs (starsAvail);
 
 		Variables.levelMistakes = new int[AllPrefs.GetStarsCount];

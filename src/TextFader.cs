@@ -34,7 +34,7 @@ public class TextFader : MonoBehaviour {
 
 	void Update () {
 		if (work) {
-			if (firstStep && target.color != phazeOneAlpha && target.fontSize != phazeOneSize) {
+			if (firstStep && (target.color != phazeOneAlpha || target.fontSize != phazeOneSize)) {
 				timer += Time.deltaTime / startDuration;
 				target.fontSize = (int)Mathf.Lerp(startSize, phazeOneSize, timer);
 				target.color = Color.Lerp (startAlpha, phazeOneAlpha, timer);
@@ -43,7 +43,7 @@ public class TextFader : MonoBehaviour {
 				timer2 += Time.deltaTime / duration;
 				target.fontSize = (int)Mathf.Lerp (phazeOneSize, endSize, timer2);
 				target.color = Color.Lerp (phazeOneAlpha, endAlpha, timer2);
-				if (timer2 > duration) {
+				if (timer2 > 1) {
 					work = false;
 					NextStep ();
 				}

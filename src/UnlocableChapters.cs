@@ -43,9 +43,9 @@ public class UnlocableChapters : StarManager {
 			if (buttons[i] == null || (i + 1) == buttons.Length) // checking also if there is a next level existing
 				continue;
 
-			// Chapter i+1 opens at 10*(i+1)-1 stars, so 9 stars open chapter 1 and 19 open chapter
+			// Chapter i+1 opens at 10*(i+1) stars, so 10 stars open chapter 1 and 20 open chapter
 			// 2.
-			if (filledStars >= 10 * (i + 1) - 1) {
+			if (filledStars >= 10 * (i + 1)) {
 				buttons[i + 1].interactable = true;
 				SetLockActive(i + 1, false);
 			}
@@ -64,7 +64,7 @@ public class UnlocableChapters : StarManager {
 	
 	// Test
 	void Update() {
-		if (this is UnlocableChapters) {
+		if (Debug.isDebugBuild) {
 			if (Input.GetKeyDown("space")) {
 				AddStarAt(templvl);
 			}

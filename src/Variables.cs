@@ -228,9 +228,8 @@ public class Variables : MonoBehaviour {	// Variables for setup
 				_fieldSize = value;
 				break;
 			}
-			// This tests the incoming value, not the capped one, so any value under 3 stores 3 in
-			// every mode, tf and mle included.
-			if(value < 3) {
+			// This tests the capped value, so tf and mle keep their fixed sizes.
+			if(_fieldSize < 3) {
 				Debug.Log("Too low field size!");
 				_fieldSize = 3;
 			}

@@ -37,6 +37,9 @@ public class ViewHelper : MonoBehaviour {
         for (int i = 0; i < enableToLevel.Length; i++) {
             enableToLevel[i].SetActive(true);
         }
+        for (int i = 0; i < chaptersCore.Length; i++) {
+            chaptersCore[i].SetActive(i == level - 1);
+        }
         
 
     }

@@ -95,6 +95,15 @@ public class JobTests {
 		Assert.Equal(5, Play.Field().Length);
 		Assert.NotEqual(before, string.Join(",", Play.Field().Select(m => m.eqText.text)));
 		Assert.Equal(2, Play.Sounds("Right"));
+
+		// A pair whose answer is zero matches as well.
+		EquationMaker[] pair = Play.Field().GroupBy(m => m.equals).First(g => g.Count() == 2).ToArray();
+		foreach (EquationMaker m in pair)
+			m.equals = 0;
+		Play.Do("click " + pair[0].gameObject.name);
+		Play.Do("click " + pair[1].gameObject.name);
+		Play.Do("wait 0.1");
+		Assert.Equal(3, Play.Field().Length);
 	}
 
 	[Theory]
@@ -296,6 +305,12 @@ public class JobTests {
 		Assert.Equal(2, AllPrefs.GetStarsFilled);
 		Assert.Equal(1, AllPrefs.GetLevelStars(2));
 		Assert.Equal("8", Play.Text("Chapter 2/Lock/Stars needed"));
+		// A shipped build takes none of the test keys.
+		Debug.isDebugBuild = false;
+		Play.Do("key space");
+		Play.Do("key return");
+		Debug.isDebugBuild = true;
+		Assert.Equal(2, AllPrefs.GetStarsFilled);
 		Play.Do("key return");
 		Play.Do("click Chapter 1");
 		string screen = Play.Screen;
@@ -335,6 +350,18 @@ public class JobTests {
 		Assert.Equal(5, Play.Get<Transform>("Chapter list").localPosition.x);
 		Play.Do("click Chapters/Back");
 		Assert.Contains("Main menu", Play.Screen);
+		ViewHelper view = Play.Get<ViewHelper>("Start");
+		view.edView = EditorView.Level;
+		view.chapterToView = 2;
+		view.disableToLevel = view.toEnable;
+		view.enableToLevel = new[] { view.toDisable[0] };
+		view.chaptersCore = Play.Get<Transform>("Start").GetComponentsInChildren<Transform>(true).Where(t => t.name.StartsWith("Levels of")).Select(t => t.gameObject).ToArray();
+		Play.Do("click Main menu/Play");
+		Play.Do("click Chapters/Back");
+		Assert.Contains("Levels of Chapter 2", Play.Screen);
+		Assert.DoesNotContain("Levels of Chapter 1", Play.Screen);
+		view.edView = EditorView.Mainmenu;
+		Play.Do("click Chapters/Back");
 
 		Play.Practice("Find answer", "Time 4");
 		float time = float.Parse(Play.Text("Game/Time"));
@@ -368,11 +395,17 @@ public class JobTests {
 	[Fact]
 	public void FadersHideTheirObjectsWhenDone() {
 		Play.New();
+		ImageFader fader = Host.scene.SelectMany(o => o.GetComponentsInChildren<ImageFader>(true)).Single();
+		fader.duration = 2;
+		fader.phazeSwitch = true;
+		new GameObject("Spark").transform.parent = fader.transform;
 		Play.Level(1, 1);
 		for (int i = 0; i < 3; i++)
 			Play.Answer();
+		Play.Do("wait 1.5");
 		Assert.Contains("Effect", Play.Screen);
-		Play.Do("wait 2");
+		Assert.DoesNotContain("Spark", Play.Screen);
+		Play.Do("wait 1");
 		Assert.DoesNotContain("Effect", Play.Screen);
 		Assert.Equal(Color.white, Play.Get<Transform>("Stage end").GetComponentsInChildren<Image>(true).First(i => i.name == "Effect").color);
 
@@ -383,7 +416,7 @@ public class JobTests {
 		for (int i = 0; i < 9; i++)
 			Play.Answer();
 		Assert.NotEmpty(Play.Get<Transform>("Combo").GetComponentsInChildren<Text>());
-		Play.Do("wait 10");
+		Play.Do("wait 4");
 		Assert.Empty(Play.Get<Transform>("Combo").GetComponentsInChildren<Text>());
 	}
 

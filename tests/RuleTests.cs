@@ -18,7 +18,8 @@ public class RuleTests {
 			for (int answer = 1; answer <= 100; answer++) {
 				if (operation == "^2" && !Variables.powerList.Contains(answer) && !(fullRange && Variables.power3List.Contains(answer)))
 					continue;
-				string[] result = maker.MakeEquation(answer, operation, 2, 1, 100, false, 0);
+				// The second pass allows zero too, which a product uses only for the answer zero.
+				string[] result = maker.MakeEquation(answer, operation, 2, 1, 100, fullRange, 0);
 				string written = result[1] + result[0] + string.Concat(result.Skip(2));
 				Assert.Equal(answer, Play.Worth(written), 6);
 			}
@@ -160,12 +161,12 @@ public class RuleTests {
 		string prefs = Path.GetTempFileName();
 		File.Delete(prefs);
 		Play.New(prefs);
-		AllPrefs.SetStarsFilled(8);
+		AllPrefs.SetStarsFilled(9);
 		Play.New(prefs);
 		Play.Do("click Play");
 		Assert.Contains("Chapter 2 [button, not interactable]", Play.Screen);
-		Assert.Equal("2", Play.Text("Chapter 2/Lock/Stars needed"));
-		AllPrefs.SetStarsFilled(9);
+		Assert.Equal("1", Play.Text("Chapter 2/Lock/Stars needed"));
+		AllPrefs.SetStarsFilled(10);
 		Play.New(prefs);
 		Play.Do("click Play");
 		Assert.Contains("Chapter 2 [button]", Play.Screen);
