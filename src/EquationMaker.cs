@@ -89,7 +89,7 @@ public class EquationMaker : MonoBehaviour {
             foreach (string elem in result) {
                 strEq += elem;
             }
-            int catcher = 15;
+            int catcher = Variables.whileLoopLimit;
             if (!(Variables.currentEquationType == "^2") && !(Variables.currentEquationType == "^1/2")) {
                 while (Variables.all_parts.Contains(strEq) && catcher > 0) {
                     strEq = string.Empty;
@@ -150,7 +150,7 @@ public class EquationMaker : MonoBehaviour {
     // A mix draws its operation apart from the answer, and x² is written only for a square (or a
     // cube in the full range), so another operation is drawn for any other answer.
     void FitEqType(int ans) {
-        for (int tries = 15; tries > 0 && Variables.currentEquationType == "^2" && !Variables.powerList.Contains(ans)
+        for (int tries = Variables.whileLoopLimit; tries > 0 && Variables.currentEquationType == "^2" && !Variables.powerList.Contains(ans)
                 && !(Variables.fullRangeAns && Variables.power3List.Contains(ans)); tries--) {
             FieldMaker.ReadEqType();
         }

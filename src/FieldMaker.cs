@@ -421,7 +421,7 @@ public class FieldMaker : MonoBehaviour {
 
         
         ReadEqType();
-        int maxCount = 15;
+        int maxCount = Variables.whileLoopLimit;
         if (Variables.currentEquationType == "^2") {
             while (!Variables.powerList.Contains(_ans) && !Variables.power3List.Contains(_ans)) {
                 _ans = CheckPowers();
@@ -433,7 +433,7 @@ public class FieldMaker : MonoBehaviour {
                     break;
                 }
             }
-            maxCount = 15;
+            maxCount = Variables.whileLoopLimit;
         }
         
 
@@ -464,7 +464,7 @@ public class FieldMaker : MonoBehaviour {
                 }
             }
         }
-        maxCount = 15;
+        maxCount = Variables.whileLoopLimit;
         if (Variables.currentEquationType == "%")
         {
             if(Variables.min_answer < 0)

@@ -261,11 +261,11 @@ public class GameManager : MonoBehaviour {
 
                 Variables.comboAnswer++;
 
-                if(Variables.comboAnswer >= 10)
+                if(Variables.comboAnswer >= Variables.comboForBonus)
                 {
                     AddComboBonus();
                 }
-                else if(Variables.comboAnswer == 9){
+                else if(Variables.comboAnswer == Variables.comboForBonus - 1){
                     ComboVisible(true);
                 }
                 else
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour {
                 if (Variables.score <= 0)
                 {
                     effects.SetTextToColor(Variables.timeText, Color.red, effectsDuration);
-                    Variables.currentTime += 5f;
+                    Variables.currentTime += Variables.timePenalty;
 
                     if (Variables.currentTime > Variables.levelTime)
                     {

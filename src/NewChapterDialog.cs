@@ -25,7 +25,7 @@ public class NewChapterDialog:SimpleDialogue
     {
         if (uChapters != null)
         {
-            int nextChapter = AllPrefs.GetStarsFilled / 10; //10 - count of levels in one chapter
+            int nextChapter = AllPrefs.GetStarsFilled / Variables.starsToUnlockChapter;
             if (nextChapter > 0 && nextChapter < Variables.starManager.allStagesCore.Length)
             {
                 uChapters.UnlockChapter(nextChapter); //Should be neccessary call for opening somenew chapter

@@ -45,7 +45,7 @@ public class UnlocableChapters : StarManager {
 
 			// Chapter i+1 opens at 10*(i+1) stars, so 10 stars open chapter 1 and 20 open chapter
 			// 2.
-			if (filledStars >= 10 * (i + 1)) {
+			if (filledStars >= Variables.starsToUnlockChapter * (i + 1)) {
 				buttons[i + 1].interactable = true;
 				SetLockActive(i + 1, false);
 			}
@@ -91,9 +91,9 @@ public class UnlocableChapters : StarManager {
 			// Stars are counted before the new one is added, so equality means this star reaches
 			// the next multiple of ten; e.g. with 19 stars the loop matches at i=1 and stops at
 			// i=2.
-			if (filledStars < 10 * (i + 1) - 1)
+			if (filledStars < Variables.starsToUnlockChapter * (i + 1) - 1)
 				break;
-			if (filledStars == 10 * (i + 1) - 1) {
+			if (filledStars == Variables.starsToUnlockChapter * (i + 1) - 1) {
 				PrepareNewChapterDialogue();
 			}
 		}
@@ -152,7 +152,7 @@ public class UnlocableChapters : StarManager {
 			// Each label shows 10*(i+1) minus the stars filled, so with 4 stars the label on
 			// chapter 1 reads 6.
 			if (i < _lockText.Length - 1 || i == 0)
-				_lockText[i + 1].text = "" + (10 * (i + 1) - AllPrefs.GetStarsFilled);
+				_lockText[i + 1].text = "" + (Variables.starsToUnlockChapter * (i + 1) - AllPrefs.GetStarsFilled);
 		}
 	}
 
