@@ -574,12 +574,12 @@ public class FieldMaker : MonoBehaviour {
     }
 
     public static void ReadEqType() {
-        if (Variables.equationType == 9) {
+        if (Variables.equationsType == EquationType.Mix03) {
             Variables.currentEquationType = Variables.eqType[Random.Range(0, 7)];
         }
-        else if (Variables.equationType == 7) {
+        else if (Variables.equationsType == EquationType.Mix01) {
             Variables.currentEquationType = Variables.eqType[Random.Range(0, 2)];
-        }else if(Variables.equationType == 8) {
+        }else if(Variables.equationsType == EquationType.Mix02) {
             Variables.currentEquationType = Variables.eqType[Random.Range(0, 5)];
         }
         else{

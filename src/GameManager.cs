@@ -649,16 +649,16 @@ public class GameManager : MonoBehaviour {
 
     public void DifficultyChange()
     {        
-        switch (Variables.equationType)
+        switch (Variables.equationsType)
         {
-            case 7: //Full mix Variables.LBG_MIX
-                IncreaseFullMix();
-                break;
-            case 8: //Mix 1 (+ -)
+            case EquationType.Mix01:
                 IncreaseMix01();
                 break;
-            case 9:
-                IncreaseMix02(); // Mix 2 (+ *)
+            case EquationType.Mix02:
+                IncreaseMix02();
+                break;
+            case EquationType.Mix03:
+                IncreaseFullMix();
                 break;
             default:
                 DoIncrease();

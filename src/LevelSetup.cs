@@ -85,47 +85,47 @@ public class LevelSetup : MonoBehaviour {
             #region LEVEL_1
             case 0: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Plus; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 1: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Plus; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 2: {
                     gType = "match_pair";
-                    eqType = (int)EquationType.Plus; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 3: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Minus; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Subtraction; fSize = 3; scor = 25; penal = 10; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 4: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Minus; fSize = 3; scor = 30; penal = 15; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Subtraction; fSize = 3; scor = 30; penal = 15; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 5: {
                     gType = "match_pair";
-                    eqType = (int)EquationType.Minus; fSize = 4; scor = 30; penal = 15; minAn = 1; maxAn = 6; lTime = 60;
+                    eqType = (int)EquationType.Subtraction; fSize = 4; scor = 30; penal = 15; minAn = 1; maxAn = 6; lTime = 60;
                     break;
                 }
             case 6: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Mix002; fSize = 5; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
                     break;
                 }
             case 7: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Mix002; fSize = 4; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 4; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
                     break;
                 }
             case 8: {
                     gType = "match_pair";
-                    eqType = (int)EquationType.Mix002; fSize = 5; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 60; penal = 20; minAn = 6; maxAn = 15; lTime = 60;
                     break;
                 }
             #endregion
@@ -133,52 +133,52 @@ public class LevelSetup : MonoBehaviour {
             #region LEVEL_2
             case 9: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Plus2; fSize = 3; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 3; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 10: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Plus2; fSize = 2; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 2; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 11: {
                     gType = "true_or_false";
-                    eqType = (int)EquationType.Plus2; fSize = 5; scor = 30; penal = 20; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Addition; fSize = 5; scor = 30; penal = 20; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 12: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.PlusMinus; fSize = 4; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 4; scor = 30; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 13: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.PlusMinus; fSize = 3; scor = 35; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 3; scor = 35; penal = 15; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 14: {
                     gType = "true_or_false";
-                    eqType = (int)EquationType.PlusMinus; fSize = 5; scor = 30; penal = 20; minAn = 1; maxAn = 8; lTime = 60;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 30; penal = 20; minAn = 1; maxAn = 8; lTime = 60;
                     break;
                 }
             case 15: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Mix012; fSize = 5; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
+                    eqType = (int)EquationType.Mix02; fSize = 5; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
                     break;
                 }
             case 16: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Mix012; fSize = 4; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
+                    eqType = (int)EquationType.Mix02; fSize = 4; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
                     break;
                 }
             case 17: {
                     gType = "match_pair";
-                    eqType = (int)EquationType.Mix012; fSize = 6; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
+                    eqType = (int)EquationType.Mix02; fSize = 6; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
                     break;
                 }
             case 18: {
                     gType = "true_or_false";
-                    eqType = (int)EquationType.Mix012; fSize = 5; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
+                    eqType = (int)EquationType.Mix02; fSize = 5; scor = 60; penal = 20; minAn = 4; maxAn = 12; lTime = 75;
                     break;
                 }
             #endregion
@@ -186,47 +186,47 @@ public class LevelSetup : MonoBehaviour {
             #region LEVEL_3
             case 19: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.MultiplyB; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
+                    eqType = (int)EquationType.Multiplication; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
                     break;
                 }
             case 20: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.MultiplyB; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
+                    eqType = (int)EquationType.Multiplication; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
                     break;
                 }
             case 21: {
                     gType = "more_less_equals";
-                    eqType = (int)EquationType.MultiplyB; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
+                    eqType = (int)EquationType.Multiplication; fSize = 5; scor = 40; penal = 15; minAn = 2; maxAn = 10; lTime = 60;
                     break;
                 }
             case 22: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.MultiplyDivision; fSize = 6; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
+                    eqType = (int)EquationType.Division; fSize = 6; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
                     break;
                 }
             case 23: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.MultiplyDivision; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
+                    eqType = (int)EquationType.Division; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
                     break;
                 }
             case 24: {
                     gType = "more_less_equals";
-                    eqType = (int)EquationType.MultiplyDivision; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
+                    eqType = (int)EquationType.Division; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 75;
                     break;
                 }
             case 25: {
                     gType = "find_answer";
-                    eqType = (int)EquationType.Mix0123; fSize = 6; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
+                    eqType = (int)EquationType.Mix02; fSize = 6; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
                     break;
                 }
             case 26: {
                     gType = "find_equation";
-                    eqType = (int)EquationType.Mix0123; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
+                    eqType = (int)EquationType.Mix02; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
                     break;
                 }
             case 27: {
                     gType = "more_less_equals";
-                    eqType = (int)EquationType.Mix0123; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
+                    eqType = (int)EquationType.Mix02; fSize = 5; scor = 45; penal = 20; minAn = 2; maxAn = 10; lTime = 90;
                     break;
                 }
             #endregion
@@ -234,27 +234,27 @@ public class LevelSetup : MonoBehaviour {
             #region LEVEL_4
             case 28: {
                     gType = "find_answer";
-                    eqType = 7; fSize = 7; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
+                    eqType = (int)EquationType.Mix01; fSize = 7; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
                     break;
                 }
             case 29: {
                     gType = "find_equation";
-                    eqType = 7; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
                     break;
                 }
             case 30: {
                     gType = "match_pair";
-                    eqType = 7; fSize = 8; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 150;
+                    eqType = (int)EquationType.Mix01; fSize = 8; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 150;
                     break;
                 }
             case 31: {
                     gType = "true_or_false";
-                    eqType = 7; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
                     break;
                 }
             case 32: {
                     gType = "more_less_equals";
-                    eqType = 7; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
+                    eqType = (int)EquationType.Mix01; fSize = 5; scor = 60; penal = 25; minAn = 6; maxAn = 15; lTime = 120;
                     break;
                 }
             #endregion
@@ -267,7 +267,7 @@ public class LevelSetup : MonoBehaviour {
                     return;
                 }
         }
-        SetupLevel((int)eqType, gType, fSize, scor, penal, minAn, maxAn, lTime);
+        SetupLevel(eqType, gType, fSize, scor, penal, minAn, maxAn, lTime);
     }
 
     public void ReplayLevel() {
