@@ -23,8 +23,6 @@ public class EquationMaker : MonoBehaviour {
     string[] res;
     public string[] result;
 
-    static Dictionary<string, int> aq;
-
     public string[] MakeEquation(int answer, string eqType, int parts, int min, int max, bool zero, int allow_dots) {
         m_max = max;
         m_min = min;

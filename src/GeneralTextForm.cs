@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -88,7 +87,4 @@ public abstract class GeneralTextForm : MonoBehaviour {
     {
         SetBaseTexts();
     }
-
-
-    private static Dictionary<string, int> ar;
 }

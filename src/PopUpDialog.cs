@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FloatingNumbers;
 using UnityEngine.UI;
 /*  Чтобы PopUpDialog работал, нужен скрипт Variables, который будет содержать следующие значения:
         public int prevBestScore;

@@ -1,7 +1,6 @@
 /*
- * Stand-ins for two assets that cannot be had here: the VoxelBusters native plug-in, whose two demo
- * classes in src/VoxelBusters derive from these empty types, and FloatingNumbers, which PopUpDialog
- * names in a using and uses nothing of.
+ * Stand-in for an asset that cannot be had here: the VoxelBusters native plug-in, whose two demo
+ * classes in src/VoxelBusters derive from these empty types.
  */
 namespace VoxelBusters.NativePlugins.Demo {
 	public class NPDisabledFeatureDemo : UnityEngine.MonoBehaviour { }
@@ -14,5 +13,3 @@ namespace VoxelBusters.NativePlugins {
 namespace VoxelBusters.Utility {
 	public class GUIScrollView { }
 }
-
-namespace FloatingNumbers { class Unused { } }
