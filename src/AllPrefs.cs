@@ -15,7 +15,7 @@ public class AllPrefs
 		PlayerPrefs.SetInt ("language", isEnglish ? 1 : 0);
 		// The choice is also pushed into Variables.language at once, so code that reads that field
 		// sees the change without reading prefs again.
-		Variables.language = (isEnglish == true) ? GameLanguage.Eng : GameLanguage.Russ;
+		Variables.language = isEnglish ? GameLanguage.Eng : GameLanguage.Russ;
 	}
 
 	//Get item
@@ -23,7 +23,7 @@ public class AllPrefs
 		get{
 			// A missing key yields 0, so on a fresh install this reads false whatever
 			// Variables.language currently holds.
-			return PlayerPrefs.GetInt ("language") == 1 ? true : false;
+			return PlayerPrefs.GetInt ("language") == 1;
 		}
 	}
 
@@ -42,7 +42,7 @@ public class AllPrefs
 	//Get item
 	public static bool GetToggleFPS{
 		get{
-			return PlayerPrefs.GetInt ("toggleFPS") == 1 ? true : false;
+			return PlayerPrefs.GetInt ("toggleFPS") == 1;
 		}
 	}
 
@@ -61,7 +61,7 @@ public class AllPrefs
 	//Get item
 	public static bool GetToggleParticles{
 		get{
-			return PlayerPrefs.GetInt ("toggleParticles") == 1 ? true : false;
+			return PlayerPrefs.GetInt ("toggleParticles") == 1;
 		}
 	}
 
@@ -151,11 +151,7 @@ public class AllPrefs
 
 	public static bool GetShowNewChapter{
 		get{
-			if (PlayerPrefs.GetInt ("ShowNewChapter") == 1) {
-				return true;
-			}else{
-				return false;
-			}
+			return PlayerPrefs.GetInt ("ShowNewChapter") == 1;
 		}
 	}
 

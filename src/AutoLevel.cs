@@ -43,27 +43,24 @@ public class AutoLevel : LevelSetup {
 	public int myLevel{ get; set; }
 
 
-	public UnityEngine.UI.Text bestLevelScoreT;
-	public UnityEngine.UI.Text levelValueT;
+	public Text bestLevelScoreT;
+	public Text levelValueT;
 
 	/// <summary>
 	/// A bonus of 0 counts as unused, so these read true only after an Apply call with a non-zero
 	/// amount.
 	/// </summary>
 	public bool hasBonusTime{
-		get{ return (bonusTime == 0) ? false : true; }
+		get{ return bonusTime != 0; }
 	}
 
 	public bool hasBonusLife{
-		get{ return (bonusMistakes == 0) ? false : true; }
+		get{ return bonusMistakes != 0; }
 	}
 
 	public bool hasAnyBonus{
 		get{
-			if (bonusTime != 0 || bonusMistakes != 0)
-				return true;
-			else
-				return false;
+			return bonusTime != 0 || bonusMistakes != 0;
 		}
 	}
 

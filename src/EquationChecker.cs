@@ -11,8 +11,7 @@ public class EquationChecker : MonoBehaviour {
 	}
 	
     private int GetEqual() {
-        int myequal = GetComponent<EquationMaker>().equals;
-        return myequal;
+        return GetComponent<EquationMaker>().equals;
     }
 
     public void CheckSingleEquation() {
@@ -77,7 +76,7 @@ public class EquationChecker : MonoBehaviour {
             }
         }
 
-        if (the_same == true) {
+        if (the_same) {
             Variables.pairsDone++;
             SetAllTrue();
         } else {
@@ -126,11 +125,7 @@ public class EquationChecker : MonoBehaviour {
     }
 
     private bool IsItLast() {
-        if (Variables.pairsDone >= Variables.numPairs) {
-            return true;
-        } else {
-            return false;
-        }
+        return Variables.pairsDone >= Variables.numPairs;
     }
 
     private void ResetPairs() {
@@ -170,14 +165,14 @@ public class EquationChecker : MonoBehaviour {
         Variables.gManager.AddScore(false);
     }
 
-    private System.Collections.IEnumerator SetAllNormal(float waitTime, GameObject[] objs) {
+    private IEnumerator SetAllNormal(float waitTime, GameObject[] objs) {
         yield return new WaitForSeconds(waitTime);
         for (int i = 0; i < objs.Length; i++) {
             objs[i].GetComponent<AnimFillReader>().SetColNormal();
         }
     }
 
-    private System.Collections.IEnumerator DisableAll(float waitTime, GameObject[] objs, bool end_level) {
+    private IEnumerator DisableAll(float waitTime, GameObject[] objs, bool end_level) {
         yield return new WaitForSeconds(waitTime);
         Variables.gManager.AddScore(true);
         if (end_level) {

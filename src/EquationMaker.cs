@@ -229,7 +229,7 @@ public class EquationMaker : MonoBehaviour {
                 }
             } else {
                 if (ans % i == 0 && i != ans) {
-                    facts.Add((float)i);
+                    facts.Add(i);
                 }
                 if (i == (m_max - 1) && facts.Count < 1) {
                         facts.Add(1);

@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour {
                 }
                 else
                 {
-                    timeText.text = "" + (Variables.levelTime - Variables.currentTime).ToString("F2");
+                    timeText.text = (Variables.levelTime - Variables.currentTime).ToString("F2");
 
                     if((Variables.levelTime - Variables.currentTime) < tick_at && playTick)
                     {
@@ -509,7 +509,7 @@ public class GameManager : MonoBehaviour {
 
     public void ResetTimer()
     {
-        Variables.timeText.text = "" + Variables.levelTime.ToString("F2");
+        Variables.timeText.text = Variables.levelTime.ToString("F2");
 
         Variables.currentTime = 0f;
         playTick = true;
@@ -1023,7 +1023,7 @@ public class GameManager : MonoBehaviour {
 
                     counterText.fontSize = (int)iterator;
 
-                    alpha = (float)i / (float)speed;
+                    alpha = (float)i / speed;
                     counterCol.a = 0.9f - alpha;
                     counterText.color = counterCol;
 

@@ -49,7 +49,7 @@ public class GameOverChaptersDialogue : MonoBehaviour {
 		//i dont need such a check here, but to be sure, im leave it)
 		DisableAds();
 
-		if (CheckAdsAvail () == true) {//availability of unityAds
+		if (CheckAdsAvail ()) {//availability of unityAds
 			// The choice compares the reason text that CheckReason set just above, so those
 			// strings and this call order must stay in step.
 			if (_reasonText.text == _txtNoTime && Variables.levSetup != null &&
@@ -96,11 +96,7 @@ public class GameOverChaptersDialogue : MonoBehaviour {
 	#region BonusOff
 	//check for advertisment (wheather it available)
 	private bool CheckAdsAvail(){
-		if (UnityAdsManager.CheckAdsAvailability () == true) {
-			return true;
-		} else {
-			return false;
-		}
+		return UnityAdsManager.CheckAdsAvailability ();
 	}
 
 	void EnableAdsSec(){

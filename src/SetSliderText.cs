@@ -170,7 +170,7 @@ public class SetSliderText : MonoBehaviour {
 			Variables.equationType = (int)value;
 		}
 
-		eqTypeText.text = "" + a_equationType[(Variables.equationType)];
+		eqTypeText.text = a_equationType[Variables.equationType];
 			PlayerPrefs.SetInt(((int)gameType) + "equationType",(int)eqTypeSlider.value);
 	}
 
@@ -217,11 +217,11 @@ public class SetSliderText : MonoBehaviour {
 		value = Variables.field_size;
 		if (gameType == GameType.Find_Pair)
 		{
-			fieldSizeText.text = "" + (a_fieldSize[(int)value - 1]);
+			fieldSizeText.text = a_fieldSize[(int)value - 1];
 		}
 		else
 		{
-			fieldSizeText.text = "" + (b_fieldSize[(int)value - 1]);
+			fieldSizeText.text = b_fieldSize[(int)value - 1];
 		}
 		int maxPairs = (int)value / 2;
 		if (pairsSlider.value > maxPairs)

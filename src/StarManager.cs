@@ -402,9 +402,7 @@ public class StarManager : MonoBehaviour {
 	}
 
 	private int CountFilledStars () {
-		int counter = 0;
-		counter = AllPrefs.GetStarsFilled;
-		return counter;
+		return AllPrefs.GetStarsFilled;
 	}
 
 	private int CountFilledStars (Image[] objList) {
@@ -426,8 +424,7 @@ public class StarManager : MonoBehaviour {
 	private float CalculatePercentage ()
 	{
 		int starsFilled = CountFilledStars();
-		float res = (float)starsFilled / (float)starsAvail;
-		return res;
+		return (float)starsFilled / starsAvail;
 	}
 
 	private float CalculatePercentage (Image[] currentLevel) 
@@ -440,8 +437,7 @@ public class StarManager : MonoBehaviour {
 				counter++;
 			allSize++;
 		}
-		float res = (float)counter / (float)allSize;
-		return res;
+		return (float)counter / allSize;
 	}
 
 	public void SetActiveLevelStarsVisibility(bool isActive)
@@ -460,8 +456,8 @@ public class StarManager : MonoBehaviour {
 			infoDataObj.SetActive (false);
 		} else {
 			infoDataObj.SetActive (true);
-			totalScoreValue.text = ("" + PlayerPrefs.GetInt("totalScore"));
-			totalStarsValue.text = ("" + AllPrefs.GetStarsFilled) + "/" + ("" + AllPrefs.GetStarsCount);
+			totalScoreValue.text = "" + PlayerPrefs.GetInt("totalScore");
+			totalStarsValue.text = AllPrefs.GetStarsFilled + "/" + AllPrefs.GetStarsCount;
 		}
 	}
 }
