@@ -87,7 +87,7 @@ public class AudioManager : MonoBehaviour {
 		// -20 the level is kept and the other channels are checked.
 		if (value < minVolume) { //if value < down than 29, meanless to listen >> make it quiet
 			mixer.SetFloat ("masterVol", -80);
-			DisableAll(); //set other Disimonator elemnts as unactive etc
+			DisableAll(); //set the other elements inactive
 		} else {
 			//anyway this is an optional - no need to do some action
 			float sfx, music;

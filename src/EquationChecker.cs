@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections;
 
 public class EquationChecker : MonoBehaviour {
-    private AnimFillReader ccScript;
+    private AnimFillReader fillReader;
     private int ans;
 
 	// Use this for initialization
 	void Awake () {
-        ccScript = GetComponent<AnimFillReader>();
+        fillReader = GetComponent<AnimFillReader>();
 	}
 	
     private int GetEqual() {
@@ -90,7 +90,7 @@ public class EquationChecker : MonoBehaviour {
             ans = GetEqual();
             Variables.checkNow = ans;
             Variables.usedFields.Add(gameObject);
-            ccScript.SetColWaiting();
+            fillReader.SetColWaiting();
         } else {
             ans = GetEqual();
             if (ans.Equals(Variables.checkNow)) {
@@ -109,7 +109,7 @@ public class EquationChecker : MonoBehaviour {
                     }
                 }
                 if (Variables.attempt < Variables.sameAnswers) {
-                    ccScript.SetColWantMore();
+                    fillReader.SetColWantMore();
                     print("ill never be here yet");
                 } else {
                     Variables.pairsDone++;
@@ -141,7 +141,7 @@ public class EquationChecker : MonoBehaviour {
 
     private void SetAllTrue() {
         if (Variables.pairsDone.Equals(1)) {
-            if (Variables.gameType.Length.Equals(5)) { //i dont want to bother with filling both lists if its not pairs that also means No Undos
+            if (Variables.gameType == "pairs") { //i dont want to bother with filling both lists if its not pairs that also means No Undos
                 Variables.pairedObjs.Clear();
                 Variables.lastPairedObjs.Clear();
             }
@@ -215,8 +215,8 @@ public class EquationChecker : MonoBehaviour {
 
     private void PrepareNewFields() {
         int pairCounter = 0;
-        int numgen, rand, tmp;
-        bool answared = false;
+        int position, rand, unpairedIndex;
+        bool answered = false;
         bool wide = false;
         int numChanged = 0;
         int same = 777;
@@ -225,12 +225,12 @@ public class EquationChecker : MonoBehaviour {
             if (!wide) {
                 if(Variables.unpairedObjs.Count > 0 && numChanged < Variables.numPairs) {
                     rand = Random.Range(0, Variables.pairedObjs.Count);
-                    tmp = Random.Range(0, Variables.unpairedObjs.Count);
-                    numgen = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
-                    Variables.all_answers.RemoveAt(numgen);
-                    Variables.all_answers.Insert(numgen, Variables.unpairedObjs[tmp].GetComponent<EquationMaker>().equals);
+                    unpairedIndex = Random.Range(0, Variables.unpairedObjs.Count);
+                    position = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
+                    Variables.all_answers.RemoveAt(position);
+                    Variables.all_answers.Insert(position, Variables.unpairedObjs[unpairedIndex].GetComponent<EquationMaker>().equals);
                     numChanged++;
-                    Variables.unpairedObjs.RemoveAt(tmp);
+                    Variables.unpairedObjs.RemoveAt(unpairedIndex);
                     Variables.pairedObjs.RemoveAt(rand);
                     if ((pairCounter + 1) >= Variables.numPairs) {
                         wide = !wide;
@@ -239,29 +239,29 @@ public class EquationChecker : MonoBehaviour {
                         pairCounter += 1;
                     }
                 } else if(numChanged < Variables.numPairs) { //pairs swap
-                    if (!answared) {
+                    if (!answered) {
                         same = FieldMaker.FindUniqueAnswer();
                         rand = Random.Range(0, Variables.pairedObjs.Count);
-                        numgen = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
-                        Variables.all_answers.RemoveAt(numgen);
-                        Variables.all_answers.Insert(numgen, same);
+                        position = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
+                        Variables.all_answers.RemoveAt(position);
+                        Variables.all_answers.Insert(position, same);
                         Variables.pairedObjs.RemoveAt(rand);
-                        answared = !answared;
+                        answered = !answered;
                     } else {
                         rand = Random.Range(0, Variables.pairedObjs.Count);
-                        numgen = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
-                        Variables.all_answers.RemoveAt(numgen);
-                        Variables.all_answers.Insert(numgen, same);
+                        position = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
+                        Variables.all_answers.RemoveAt(position);
+                        Variables.all_answers.Insert(position, same);
                         numChanged += 1;
                         Variables.pairedObjs.RemoveAt(rand);
-                        answared = !answared;
+                        answered = !answered;
                     }
                 } else { //pairs change
                     same = FieldMaker.FindUniqueAnswer();
                     rand = Random.Range(0, Variables.pairedObjs.Count);
-                    numgen = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
-                    Variables.all_answers.RemoveAt(numgen);
-                    Variables.all_answers.Insert(numgen, same);
+                    position = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
+                    Variables.all_answers.RemoveAt(position);
+                    Variables.all_answers.Insert(position, same);
                     Variables.unpairedObjs.Add(Variables.pairedObjs[rand]);
                     Variables.pairedObjs.RemoveAt(rand);
 
@@ -270,11 +270,11 @@ public class EquationChecker : MonoBehaviour {
             } else {
                 if (Variables.pairedObjs.Count > 0) {
                     rand = Random.Range(0, Variables.pairedObjs.Count);
-                    numgen = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
-                    Variables.all_answers.RemoveAt(numgen);
-                    Variables.all_answers.Insert(numgen, FieldMaker.FindUniqueAnswer());
+                    position = Variables.pairedObjs[rand].GetComponent<EquationMaker>().pos;
+                    Variables.all_answers.RemoveAt(position);
+                    Variables.all_answers.Insert(position, FieldMaker.FindUniqueAnswer());
                     numChanged++;
-                    Variables.unpairedObjs.Add(Variables.gameTasks[numgen]);
+                    Variables.unpairedObjs.Add(Variables.gameTasks[position]);
                     Variables.pairedObjs.RemoveAt(rand);
                     if ((pairCounter + 1) >= Variables.numPairs) {
                         wide = !wide;

@@ -174,8 +174,8 @@ public class EquationMaker : MonoBehaviour {
         }
     }
 
-    void WriteText(int texty) {
-        eqText.text = string.Empty + texty;
+    void WriteText(int answer) {
+        eqText.text = string.Empty + answer;
     }
 
     private string[] MakePlus(int ans, int parts) {

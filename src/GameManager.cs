@@ -361,17 +361,17 @@ public class GameManager : MonoBehaviour {
     {
 
 
-        string stars = "score" + Variables.mainLevel;
+        string scoreKey = "score" + Variables.mainLevel;
 
-        int subtract = 0;
+        int totalScore = 0;
         int currSc = Variables.score + Variables.timeBonusScore;
-        Variables.prevBestScore = PlayerPrefs.GetInt(stars);
-        if (currSc > PlayerPrefs.GetInt(stars))
+        Variables.prevBestScore = PlayerPrefs.GetInt(scoreKey);
+        if (currSc > PlayerPrefs.GetInt(scoreKey))
         {
-            subtract = PlayerPrefs.GetInt("totalScore") + currSc - PlayerPrefs.GetInt(stars);
+            totalScore = PlayerPrefs.GetInt("totalScore") + currSc - PlayerPrefs.GetInt(scoreKey);
 
-            PlayerPrefs.SetInt(stars, currSc);
-            PlayerPrefs.SetInt("totalScore", subtract);
+            PlayerPrefs.SetInt(scoreKey, currSc);
+            PlayerPrefs.SetInt("totalScore", totalScore);
         }
         
     }
@@ -709,16 +709,16 @@ public class GameManager : MonoBehaviour {
         popUp_stageEnd.SetActive(true);
         GameButsSwitch(false);
 
-        int stT = CalcStars();
+        int starsEarned = CalcStars();
         int maxStars = Variables.starManager.levelSize[Variables.mainLevel];
 
-        stageEndDialog.SetAllText(Variables.mainLevel, stT, maxStars);
-        stageEndDialog.StartFillingStars(stT, maxStars);
+        stageEndDialog.SetAllText(Variables.mainLevel, starsEarned, maxStars);
+        stageEndDialog.StartFillingStars(starsEarned, maxStars);
         popUpRotate = true;
 
-        if (stT > 0)
+        if (starsEarned > 0)
         {
-            for(int i = 0; i < stT; i++)
+            for(int i = 0; i < starsEarned; i++)
             {
                 uChapters.AddStarAt(Variables.mainLevel);
             }

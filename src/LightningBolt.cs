@@ -81,10 +81,10 @@ public class LightningBolt : MonoBehaviour {
 		}
 	}
 	
-	//this randomizes cay dertriang
-	private Vector3 Randomize(Vector3 newVector, float devation)
+	//this randomizes a direction
+	private Vector3 Randomize(Vector3 newVector, float deviation)
 	{
-		newVector += new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * devation;
+		newVector += new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * deviation;
 		newVector.Normalize();
 		return newVector;
 	}

@@ -148,16 +148,16 @@ public class SetSliderText : MonoBehaviour {
 	{
 		if (Variables.gameType == "pairs")
 		{
-			int enVar_length = System.Enum.GetValues(typeof(EquationType)).Length;
+			int equationTypesCount = System.Enum.GetValues(typeof(EquationType)).Length;
 			if ((int)value >= 4)
 			{
-				if (((int)value + 2) < enVar_length)
+				if (((int)value + 2) < equationTypesCount)
 				{
 					Variables.equationType = (int)value + 2;
 				}
 				else
 				{
-					Variables.equationType = enVar_length - 1;
+					Variables.equationType = equationTypesCount - 1;
 				}
 			}
 			else
