@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour {
     public int maxAnswerSpecialIncrement = 2;
     private float effectsDuration = 0.3f;
 
-	private int[] level = new int[] { 00, 100, 200, 300, 400, 500, 600, 700, 800, 900, 1500, 5000 };
+	private int[] level = new int[] { 0, 100, 200, 300, 400, 500, 600, 700, 800, 900, 1500, 5000 };
 	private string[] levelRankEN = new string[] {"absolute zero", "chicken", "awkward", "newbie", "less than avarage", "avarage", "smart enough", "badass", "connoisseur", "monster", "Master", "Insane!" };
 
     private void Awake()

@@ -22,10 +22,10 @@ public class RestartGame : MonoBehaviour {
 		for (int i = 0; i < Variables.gameTasks.Length; i++) 
 		{
 			
-			AnimFillReader tempColor = Variables.gameTasks[i].GetComponent<AnimFillReader>();
-			if (tempColor != null)
+			AnimFillReader fillReader = Variables.gameTasks[i].GetComponent<AnimFillReader>();
+			if (fillReader != null)
 			{
-				tempColor.SetColNormal();
+				fillReader.SetColNormal();
 			}
 			
 			Variables.gameTasks[i].SetActive(false);

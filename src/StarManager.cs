@@ -209,7 +209,6 @@ public class StarManager : MonoBehaviour {
 	private void ReadStars() {
 		starsCount = 0;
 		int counter = 0;
-		int[] valArr = new int[levelStages.Length];
 		for (int i = 0; i < levelStages.Length; i++) {
 			for (int j = 0; j < levelStages[i].Length; j++) {
 				counter++;
@@ -233,11 +232,10 @@ public class StarManager : MonoBehaviour {
 				allLevelObjs[counter] 	= new GameObject[levelStages[i][j].starObj.Length];
 				allLevelStars[counter]	= new Image[levelStages[i][j].starFill.Length];
 
-				valArr[i] = CountActiveObjs(levelStages[i][j].starObj);
-				levelSize[counter] = valArr[i];
-				starsCount += valArr[i];
+				levelSize[counter] = CountActiveObjs(levelStages[i][j].starObj);
+				starsCount += levelSize[counter];
 				
-				stageSize[i] += valArr[i];
+				stageSize[i] += levelSize[counter];
 
 				AutoLevel autoLevel;
 
